@@ -56,7 +56,7 @@ public class CutSceneController : MonoBehaviour {
 			GetComponent<Animator> ().SetBool ("isLevel" + GameContants.currentLevel, true);
 		} else {
 			HideAndShowOtherControls(true);
-			GetComponent<HUD> ().showLevelObjectiveDialogWithDelay (0.01f);
+			mHUD.showLevelObjectiveDialogWithDelay (0.01f);
 		}
 	}
 

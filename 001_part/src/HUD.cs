@@ -218,8 +218,8 @@ public class HUD : MonoBehaviour {
 			GameContants.UnlockedLevel++;
 			GameContants.coinsInHand+=500;
 			// Keys are the enum member names as strings and must match those read in MainMenus.
-			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.CoinsInHand, GameContants.coinsInHand);
-			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.Level, GameContants.UnlockedLevel);
+			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.COINS_IN_HAND, GameContants.coinsInHand);
+			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.UNLOCK_LEVEL, GameContants.UnlockedLevel);
 			PlayerPrefs.Save();
 		}
 		levelCompleteDialog.SetActive (true);

@@ -21,10 +21,10 @@ public class MainMenus : MonoBehaviour {
 		// are used.
 		if (!GameContants.isPrefInitialized) {
 			GameContants.isPrefInitialized = true;
-			GameContants.UnlockedLevel = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.Level, 0);
+			GameContants.UnlockedLevel = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.UNLOCK_LEVEL, 0);
 			Debug.Log("CL:"+GameContants.UnlockedLevel);
 			// A new player starts at level 0 with 500 coins.
-			GameContants.coinsInHand = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.CoinsInHand, 500);
+			GameContants.coinsInHand = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.COINS_IN_HAND, 500);
 			PlayerPrefs.Save();
 			base.transform.GetChild(0).gameObject.SetActive (true);
 			base.transform.GetChild(1).gameObject.SetActive (false);
