@@ -231,7 +231,7 @@ public static class Example
 		Make("Deer", null, typeof(Animator), typeof(DeerController)).transform.localPosition = new Vector3(20, 0, 0);
 		GameObject destination = Make("DeerDestination", null);
 		destination.tag = "DeerDestination";
-		destination.transform.localPosition = new Vector3(20, 0, 20);
+		destination.transform.localPosition = new Vector3(0, 0, 20);
 
 		EnvironmentController environment = Make("EnvironmentController", null, typeof(EnvironmentController)).GetComponent<EnvironmentController>();
 		environment.parts = new Transform[3];
