@@ -222,7 +222,7 @@ public class GameTests
 		Run("HideObjectiveDialog", "AccelerationDown 1", "wait 1");
 		MyCycleController bike = Hud().GetComponent<MyCycleController>();
 		Assert.True(bike.speed > 4);
-		Run("AccelerationUp", "BrakeDown", "wait 1");
+		Run("AccelerationUp", "OnlyBrakePressed", "BrakeUp", "BrakeDown", "wait 1");
 		Assert.True(bike.speed < 0 && bike.reverse);
 		Run("BrakeUp", "LeftDown -1");
 		Assert.False(bike.reverse);

@@ -87,6 +87,7 @@ public class MyCycleController : MonoBehaviour
 	public void BrakeUp() {
 		rearBrakeOn = false;
 		reverse = false;
+		isSimpleBrakePressed = false;
 		
 		AccelerationUp();	// Because we still need to remove acceleration
 	}
