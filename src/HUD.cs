@@ -169,7 +169,7 @@ public class HUD : MonoBehaviour {
 	IEnumerator StartCountDownCounter(){
 		int counter=3;
 		do {
-			startCouterTxt.text = string.Empty + counter;
+			startCouterTxt.text = counter.ToString ();
 			startCouterTxt.GetComponent<Animator>().enabled=true;
 			yield return new WaitForSeconds(1.5f);
 			counter--;
@@ -218,8 +218,8 @@ public class HUD : MonoBehaviour {
 			GameContants.UnlockedLevel++;
 			GameContants.coinsInHand+=500;
 			// Keys are the enum member names as strings and must match those read in MainMenus.
-			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.COINS_IN_HAND, GameContants.coinsInHand);
-			PlayerPrefs.SetInt (string.Empty + GameContants.PlayPrefNames.UNLOCK_LEVEL, GameContants.UnlockedLevel);
+			PlayerPrefs.SetInt (GameContants.PlayPrefNames.COINS_IN_HAND.ToString (), GameContants.coinsInHand);
+			PlayerPrefs.SetInt (GameContants.PlayPrefNames.UNLOCK_LEVEL.ToString (), GameContants.UnlockedLevel);
 			PlayerPrefs.Save();
 		}
 		levelCompleteDialog.SetActive (true);

@@ -21,20 +21,20 @@ public class MainMenus : MonoBehaviour {
 		// are used.
 		if (!GameContants.isPrefInitialized) {
 			GameContants.isPrefInitialized = true;
-			GameContants.UnlockedLevel = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.UNLOCK_LEVEL, 0);
+			GameContants.UnlockedLevel = PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_LEVEL.ToString (), 0);
 			Debug.Log("CL:"+GameContants.UnlockedLevel);
 			// A new player starts at level 0 with 500 coins.
-			GameContants.coinsInHand = PlayerPrefs.GetInt (string.Empty + GameContants.PlayPrefNames.COINS_IN_HAND, 500);
+			GameContants.coinsInHand = PlayerPrefs.GetInt (GameContants.PlayPrefNames.COINS_IN_HAND.ToString (), 500);
 			PlayerPrefs.Save();
-			base.transform.GetChild(0).gameObject.SetActive (true);
-			base.transform.GetChild(1).gameObject.SetActive (false);
+			transform.GetChild(0).gameObject.SetActive (true);
+			transform.GetChild(1).gameObject.SetActive (false);
 		} else if (GameContants.isLevelSelectionMenu) {
 			GameContants.isLevelSelectionMenu = false;
-			base.transform.GetChild(0).gameObject.SetActive (false);
-			base.transform.GetChild(1).gameObject.SetActive (true);
+			transform.GetChild(0).gameObject.SetActive (false);
+			transform.GetChild(1).gameObject.SetActive (true);
 		} else {
-			base.transform.GetChild(0).gameObject.SetActive (true);
-			base.transform.GetChild(1).gameObject.SetActive (false);
+			transform.GetChild(0).gameObject.SetActive (true);
+			transform.GetChild(1).gameObject.SetActive (false);
 		}
 
 		// The furthest unlocked level is preselected.
