@@ -14,9 +14,9 @@ public class EnvironmentController : MonoBehaviour {
 		int tempID2 = UnityEngine.Random.Range (0, 10000) % 3;
 		// Equal picks leave the layout unchanged, about one time in three.
 		if (tempID1 != tempID2) {
-			positionTemp = new Vector3 (parts[tempID1].localPosition.x,parts[tempID1].localPosition.y,parts[tempID1].localPosition.z);
+			positionTemp = parts[tempID1].localPosition;
 			parts[tempID1].localPosition=parts[tempID2].localPosition;
-			parts[tempID2].localPosition=new Vector3(positionTemp.x,positionTemp.y,positionTemp.z);
+			parts[tempID2].localPosition=positionTemp;
 		}
 	}
 }

@@ -11,10 +11,10 @@ public class LevelLoader : MonoBehaviour {
 
 	void Awake(){
 		// Child order of vehiclePositions must follow level numbers, one child per level.
-		currentVehicle.localPosition = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localPosition.x, vehiclePositions.GetChild (GameContants.currentLevel).localPosition.y, vehiclePositions.GetChild (GameContants.currentLevel).localPosition.z);
-		currentVehicle.localEulerAngles = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.x, vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.y, vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.z);
+		currentVehicle.localPosition = vehiclePositions.GetChild (GameContants.currentLevel).localPosition;
+		currentVehicle.localEulerAngles = vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles;
 		// Sent in Awake so the vehicle receives the hero choice before any Start runs.
-		currentVehicle.SendMessage( "setCurrentVehicle" , (int) GameContants.currentHero );
+		currentVehicle.SendMessage( "setCurrentVehicle" , GameContants.currentHero );
 	}
 
 	void Start()
