@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class CutSceneController : MonoBehaviour {
 	public HUD mHUD;
 	public GameObject[] otherControls;
-	public GameObject[] cutScenes=new GameObject[10];
+	public GameObject[] cutScenes=new GameObject[GameContants.Total_Levels];
 	public GameObject cutSceneDialog;
 	public GameObject skipBtn;
 	public Text cutSceneTxt;
@@ -23,7 +23,7 @@ public class CutSceneController : MonoBehaviour {
 	/// Indexed [level, caption]; each row holds up to four captions and unused slots are empty
 	/// strings, so a call past the used captions types nothing.
 	/// </summary>
-	private string[,] cutSceneTexts = new string[10, 4]{ { "The king kidnapped the princess of persia with the help of army!", "If you want to go inside the castle then kill all of them!", "Now, your mission is to escape the princess from king!",string.Empty}, //0
+	private string[,] cutSceneTexts = new string[GameContants.Total_Levels, 4]{ { "The king kidnapped the princess of persia with the help of army!", "If you want to go inside the castle then kill all of them!", "Now, your mission is to escape the princess from king!",string.Empty}, //0
 														 { "The castle gate will be unlocked from inside. So, you find the way to go inside!", "Use wooden box help you to go inside the castle!", "To cross the barrier of fear and go inside the castle. Best of Luck!",string.Empty }, //1
 														 { "Finally you reached inside the castle, you are on the track!","Kill the guards and save your companion!","First you face the Captain guard because he has the key for lockup!", string.Empty},//2
 														 { "Congratulations! Your companion will help you in next task!", "Go inside the building and collects the Declaration of Independence!",string.Empty,string.Empty },//3

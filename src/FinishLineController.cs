@@ -38,9 +38,9 @@ public class FinishLineController : MonoBehaviour {
 	IEnumerator showLevelComplete()
 	{
 		yield return new WaitForSeconds (2.0f);
-		// State 1 means racing; a dialog already shown (such as a crash failure) sets 0, so no
+		// GamePlay means racing; a dialog already shown (such as a crash failure) sets Pause, so no
 		// second dialog appears.
-		if(GameContants.currentGameState==1)
+		if(GameContants.currentGameState==(int)GameContants.GameStates.GamePlay)
 		{
 			mHud.showLevelCompleteDialogWithDelay(0.25f);
 		}
@@ -50,7 +50,7 @@ public class FinishLineController : MonoBehaviour {
 	IEnumerator showLevelFail()
 	{
 		yield return new WaitForSeconds (2.0f);
-		if(GameContants.currentGameState==1)
+		if(GameContants.currentGameState==(int)GameContants.GameStates.GamePlay)
 		{
 			mHud.showLevelFailedDialogWithDelay(0.25f);
 		}

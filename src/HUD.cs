@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Owns the race-screen dialogs, countdown and game state; every show method sets state 0 (not
-/// racing) and HideObjectiveDialog or gameResumed set it back to 1.
+/// Owns the race-screen dialogs, countdown and game state; every show method sets the Pause
+/// state (not racing) and HideObjectiveDialog or gameResumed set it back to GamePlay.
 /// </summary>
 public class HUD : MonoBehaviour {
 	public enum Dialogs {Objective,Paused,Failed,Complete,RateUs};
@@ -30,9 +30,9 @@ public class HUD : MonoBehaviour {
 	/// <summary>
 	/// RGB per hero index used to tint the control buttons, so currentHero must stay within 0–4.
 	/// </summary>
-	private float[] colorR=new float[5]{1,1,0,1,1};
-	private float[] colorG=new float[5]{1,0,0,1,0.3098039f};
-	private float[] colorB=new float[5]{1,0,1,0,0};
+	private float[] colorR=new float[GameContants.Total_Characters]{1,1,0,1,1};
+	private float[] colorG=new float[GameContants.Total_Characters]{1,0,0,1,0.3098039f};
+	private float[] colorB=new float[GameContants.Total_Characters]{1,0,1,0,0};
 	void Awake()
 	{
 		Time.timeScale = 1.0f;
@@ -55,10 +55,10 @@ public class HUD : MonoBehaviour {
 	}
 
 	void Update(){
-		// Runs every frame while crashed, but state 0 set by the first call stops repeated fail
-		// dialogs.
+		// Runs every frame while crashed, but the Pause state set by the first call stops repeated
+		// fail dialogs.
 		if (mCycleController.isCrashed) {
-			if(GameContants.currentGameState==1){
+			if(GameContants.currentGameState==(int)GameContants.GameStates.GamePlay){
 				showLevelFailedDialogWithDelay(0.1f);
 			}
 		}
@@ -72,31 +72,31 @@ public class HUD : MonoBehaviour {
 	}
 
 	public void showLevelObjectiveDialogWithDelay(float delay){
-		GameContants.currentGameState = 0;
+		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
 		StartCoroutine (showDialogWithDelay(delay,Dialogs.Objective));
 	}
 
 	public void showLevelPausedDialogWithDelay(float delay){
 		SoundManager.Instance.PlaySound(0);
 		AdsManager.Instance.showInterstitialAdsInCounter ();
-		GameContants.currentGameState = 0;
+		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
 		StartCoroutine (showDialogWithDelay(delay,Dialogs.Paused));
 	}
 
 	public void showLevelFailedDialogWithDelay(float delay){
 		AdsManager.Instance.showInterstitialAdsInCounter ();
-		GameContants.currentGameState = 0;
+		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
 		StartCoroutine (showDialogWithDelay(delay,Dialogs.Failed));
 	}
 
 	public void showLevelCompleteDialogWithDelay(float delay){
 		AdsManager.Instance.showInterstitialAdsInCounter ();
-		GameContants.currentGameState = 0;
+		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
 		StartCoroutine (showDialogWithDelay(delay,Dialogs.Complete));
 	}
 
 	public void showLevelRateUsDialogWithDelay(float delay){
-		GameContants.currentGameState = 0;
+		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
 		StartCoroutine (showDialogWithDelay(delay,Dialogs.RateUs));
 	}
 
@@ -158,7 +158,7 @@ public class HUD : MonoBehaviour {
 		rateUSDialog.SetActive (false);
 		levelObjectiveDialog.SetActive (false);
 		dialogPanel.SetActive (false);
-		GameContants.currentGameState = 1;
+		GameContants.currentGameState = (int)GameContants.GameStates.GamePlay;
 		StartCoroutine (StartCountDownCounter ());
 	}
 
@@ -238,7 +238,7 @@ public class HUD : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		SoundManager.Instance.PlaySound(0);
 		HideAndShowUserControls(true);
-		GameContants.currentGameState = 1;
+		GameContants.currentGameState = (int)GameContants.GameStates.GamePlay;
 		levelPausedDialog.SetActive (false);
 		levelFailedDialog.SetActive (false);
 		levelObjectiveDialog.SetActive (false);
@@ -251,9 +251,9 @@ public class HUD : MonoBehaviour {
 		SoundManager.Instance.PlaySound(0);
 		GameContants.opponentCounter = 0;
 		DestroyExtraAssets ();
-		// Scene 2 is the loading scene, which then loads currentScene; it is left unchanged here
+		// The loading scene then loads currentScene; it is left unchanged here
 		// so the same level reloads.
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	void DestroyExtraAssets(){
@@ -264,8 +264,8 @@ public class HUD : MonoBehaviour {
 		SoundManager.Instance.PlaySound(0);
 		GameContants.opponentCounter = 0;
 		DestroyExtraAssets ();
-		GameContants.currentScene = 0;
-		SceneManager.LoadScene (2);
+		GameContants.currentScene = (int)GameContants.SceneNames.MainMenu;
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	public void showNextLevel(){
@@ -279,9 +279,9 @@ public class HUD : MonoBehaviour {
 		} else {
 			DestroyExtraAssets ();
 			GameContants.levelFailCounter = 0;
-			GameContants.currentScene = 0;
+			GameContants.currentScene = (int)GameContants.SceneNames.MainMenu;
 			GameContants.isLevelSelectionMenu = true;
-			SceneManager.LoadScene (2);
+			SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 		}
 	}
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class LevelLoader : MonoBehaviour {
 	public Transform currentVehicle;
 	public Transform vehiclePositions;
-	public Transform[] levelsArray = new Transform[10];
+	public Transform[] levelsArray = new Transform[GameContants.Total_Levels];
 
 	void Awake(){
 		// Child order of vehiclePositions must follow level numbers, one child per level.

@@ -24,7 +24,7 @@ public class MainMenus : MonoBehaviour {
 			GameContants.UnlockedLevel = PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_LEVEL.ToString (), 0);
 			Debug.Log("CL:"+GameContants.UnlockedLevel);
 			// A new player starts at level 0 with 500 coins.
-			GameContants.coinsInHand = PlayerPrefs.GetInt (GameContants.PlayPrefNames.COINS_IN_HAND.ToString (), 500);
+			GameContants.coinsInHand = PlayerPrefs.GetInt (GameContants.PlayPrefNames.COINS_IN_HAND.ToString (), GameContants.Default_Coins_In_Hand);
 			PlayerPrefs.Save();
 			transform.GetChild(0).gameObject.SetActive (true);
 			transform.GetChild(1).gameObject.SetActive (false);
@@ -41,7 +41,7 @@ public class MainMenus : MonoBehaviour {
 		GameContants.currentLevel = GameContants.UnlockedLevel;
 		// Expects exactly ten level children; levels below the unlocked one show their completed
 		// markers and the unlocked one only loses its lock.
-		for(int levelCounter=0;levelCounter<10;levelCounter++)
+		for(int levelCounter=0;levelCounter<GameContants.Total_Levels;levelCounter++)
 		{
 			if(levelCounter<GameContants.UnlockedLevel)
 			{
@@ -93,9 +93,9 @@ public class MainMenus : MonoBehaviour {
 		if (selectLevel <= GameContants.UnlockedLevel) {
 			GameContants.levelFailCounter = 0;
 			GameContants.currentLevel = selectLevel;
-			// Scene 1 is loaded by the loading scene at index 2.
-			GameContants.currentScene = 1;
-			SceneManager.LoadScene (2);
+			// The loading scene then loads the race.
+			GameContants.currentScene = (int)GameContants.SceneNames.GamePlay;
+			SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 		}
 	}
 
