@@ -230,7 +230,7 @@ public class HUD : MonoBehaviour {
 	}
 
 	public void showLevelRateUsDialog(){
-		rateUsTxt.text="Do you want to rate us?";
+		rateUsTxt.text=GameContants.rateUsText;
 		rateUSDialog.SetActive(true);
 	}
 
@@ -293,7 +293,7 @@ public class HUD : MonoBehaviour {
 	public void RateUs(GameObject currentDialog){
 		SoundManager.Instance.PlaySound(0);
 		CloseCurrentDialog (currentDialog);
-		Application.OpenURL ("market://details?id=com.example.NinjaFinalRace");
+		Application.OpenURL (GameContants.RateUS);
 	}
 
 	public void ToggleCameraState(){

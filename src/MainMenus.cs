@@ -111,7 +111,7 @@ public class MainMenus : MonoBehaviour {
 
 	public void RateUs(){
 		SoundManager.Instance.PlaySound(0);
-		Application.OpenURL("market://details?id=com.example.NinjaFinalRace");
+		Application.OpenURL(GameContants.RateUS);
 	}
 
 	public void ExistGame(){
