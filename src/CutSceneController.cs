@@ -85,11 +85,11 @@ public class CutSceneController : MonoBehaviour {
 
 	}
 
-	void HideAndShowOtherControls(bool isHiding){
+	void HideAndShowOtherControls(bool isShowing){
 		if (otherControls != null && otherControls.Length > 0) {
 			foreach(GameObject mController in otherControls)
 			{
-				mController.SetActive(isHiding);
+				mController.SetActive(isShowing);
 			}
 		}
 	}

@@ -64,10 +64,10 @@ public class HUD : MonoBehaviour {
 		}
 	}
 
-	void HideAndShowUserControls(bool isState){
+	void HideAndShowUserControls(bool isShowing){
 		foreach(GameObject mController in userControls)
 		{
-			mController.SetActive(isState);
+			mController.SetActive(isShowing);
 		}
 	}
 

@@ -15,8 +15,8 @@ public class Loading : MonoBehaviour {
 		StartCoroutine (LevelCoroutine (GameContants.currentScene));
 	}
 
-	IEnumerator LevelCoroutine (int levelName){
-		AsyncOperation async = SceneManager.LoadSceneAsync(levelName);
+	IEnumerator LevelCoroutine (int sceneID){
+		AsyncOperation async = SceneManager.LoadSceneAsync(sceneID);
 		async.allowSceneActivation = true;
 		// Wait until the asynchronous scene fully loads
 		while (!async.isDone){
