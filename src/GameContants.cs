@@ -21,8 +21,8 @@ public static class GameContants
 	//store preference name that are used to store in PlayerPrefs...
 	public enum PlayPrefNames {
 		/// <summary>
-		/// Each value is a base for a family of preference keys, presumably offset by an index, so
-		/// the gaps of 1000 keep the level, vehicle and coin key ranges from colliding.
+		/// The preferences are saved under the member names (HUD and MainMenus); the values are not
+		/// used as keys.
 		/// </summary>
 		UNLOCK_LEVEL = 0, UNLOCK_VEHICLE = 1000, COINS_IN_HAND = 2000};
 
